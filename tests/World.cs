@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.UI;
@@ -68,35 +69,33 @@ public abstract class World
         return sound;
     }
 
+    // A level controller on the "status" object with its Inspector values: playing sounds, texts,
+    // and panels of which MainGui and Loading are shown.
+    static T Level<T>() where T : Component, new()
+    {
+        T level = Add("status").AddComponent<T>();
+        foreach (FieldInfo field in typeof(T).GetFields())
+            if (field.FieldType == typeof(AudioSource))
+                field.SetValue(level, Playing());
+            else if (field.FieldType == typeof(Text))
+                field.SetValue(level, Label());
+            else if (field.FieldType == typeof(GameObject))
+                field.SetValue(level, Panel(field.Name == "MainGui" || field.Name == "Loading"));
+        return level;
+    }
+
     protected static restart TargetsLevel(int targetCounter)
     {
-        restart level = Add("status").AddComponent<restart>();
+        restart level = Level<restart>();
         level.TargetCounter = targetCounter;
-        level.firesound = Playing();
-        level.bgmusic = Playing();
-        level.TargetsText = Label();
-        level.MainGui = Panel(true);
-        level.PausePanel = Panel(false);
-        level.LostPanel = Panel(false);
-        level.WinPanel = Panel(false);
-        level.Loading = Panel(true);
         return level;
     }
 
     protected static restart1 TimedLevel(int targetCounter, float timeLeft)
     {
-        restart1 level = Add("status").AddComponent<restart1>();
+        restart1 level = Level<restart1>();
         level.TargetCounter = targetCounter;
         level.timeLeft = timeLeft;
-        level.firesound = Playing();
-        level.bgmusic = Playing();
-        level.TargetsText = Label();
-        level.TimerText = Label();
-        level.MainGui = Panel(true);
-        level.PausePanel = Panel(false);
-        level.LostPanel = Panel(false);
-        level.WinPanel = Panel(false);
-        level.Loading = Panel(true);
         return level;
     }
 
