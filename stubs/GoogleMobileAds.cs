@@ -1,5 +1,5 @@
 // Stand-in for Google Mobile Ads (GoogleMobileAds.Api), which no registry serves. There is no ad
-// network: LoadAd marks the ad loaded at once; Show and Destroy print a line each.
+// network: LoadAd loads the ad at once; Show and Destroy print a line each.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -22,11 +22,10 @@ namespace GoogleMobileAds.Api
     public class BannerView
     {
         readonly string adUnitId;
-        bool loaded;
 
         public BannerView(string adUnitId, AdSize adSize, AdPosition position) { this.adUnitId = adUnitId; }
-        public void LoadAd(AdRequest request) { loaded = true; }
-        public void Show() { Console.WriteLine("Banner shown: " + adUnitId + (loaded ? "" : " (not loaded)")); }
+        public void LoadAd(AdRequest request) { }
+        public void Show() { Console.WriteLine("Banner shown: " + adUnitId); }
         public void Destroy() { Console.WriteLine("Banner destroyed: " + adUnitId); }
     }
 
