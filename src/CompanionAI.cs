@@ -32,14 +32,15 @@ public class CompanionAI : MonoBehaviour
     void Update()
     {
         // Needs at least one object tagged "human" when Start ran; only the first one found is
-        // ever checked or chased.
-        float dist = Vector3.Distance(transform.position, enemies[0].transform.position);
+        // ever checked or chased. Once it is destroyed it counts as out of reach.
+        float dist = enemies[0] ? Vector3.Distance(transform.position, enemies[0].transform.position) : Mathf.Infinity;
         // Read before SetDestination, so it measures last frame's path; Infinity means the
         // distance is not yet known.
         float remaining = agent.remainingDistance;
         if (dist > radius)
         {
             agent.SetDestination(Player.transform.position);
+            animator.SetBool("shoot", false);
             if (remaining != Mathf.Infinity && agent.pathStatus == NavMeshPathStatus.PathComplete && agent.remainingDistance <= 5)
             {
                 animator.SetBool("walking", false);

@@ -140,6 +140,7 @@ public class restart : MonoBehaviour
     public void OnResume()
     {
         firesound.Play();
+        bgmusic.Play();
         Time.timeScale = 1;
         MainGui.SetActive(true);
         PausePanel.SetActive(false);
@@ -157,16 +158,16 @@ public class restart : MonoBehaviour
     }
     public void nextInvoke()
     {
-        // "PlayLevel" holds the level as a decimal string. For example, "1.3" plus 0.1 gives 1.4,
-        // which loads scene "Level1.4".
+        // "PlayLevel" holds the level as "world.level". For example, "1.3" gives 1.4 and "1.9"
+        // gives 1.10, which loads scene "Level1.10".
         string playlevel = PlayerPrefs.GetString("PlayLevel");
-        float level = float.Parse(playlevel);
-        float nextLevel = level + 0.1f;
-        string levelName = string.Empty + nextLevel;
+        string[] level = playlevel.Split('.');
+        int nextLevel = int.Parse(level[1]) + 1;
+        string levelName = level[0] + "." + nextLevel;
         PlayerPrefs.SetString("PlayLevel", levelName);
 
         print(PlayerPrefs.GetString("PlayLevel"));
-        Application.LoadLevel("Level"+nextLevel);
+        Application.LoadLevel("Level"+levelName);
         // Application.LoadLevel completes after this frame, so these lines still run.
         bannerView.Destroy();
         Time.timeScale = 1;

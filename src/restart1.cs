@@ -153,6 +153,7 @@ public class restart1 : MonoBehaviour
     public void OnResume()
     {
         firesound.Play();
+        bgmusic.Play();
         Time.timeScale = 1;
         MainGui.SetActive(true);
         PausePanel.SetActive(false);
@@ -171,14 +172,15 @@ public class restart1 : MonoBehaviour
     public void nextInvoke()
     {
        string playlevel = PlayerPrefs.GetString("PlayLevel");
-       // For example, "1.3" becomes 1.4, which loads scene "Level1.4" and stores "1.4".
-       float level = float.Parse(playlevel);
-       float nextLevel = level + 0.1f;
-       string levelName = string.Empty + nextLevel;
+       // For example, "1.3" becomes 1.4 and "1.9" becomes 1.10, which loads scene "Level1.10" and
+       // stores "1.10".
+       string[] level = playlevel.Split('.');
+       int nextLevel = int.Parse(level[1]) + 1;
+       string levelName = level[0] + "." + nextLevel;
        PlayerPrefs.SetString("PlayLevel", levelName);
 
        print(PlayerPrefs.GetString("PlayLevel"));
-       Application.LoadLevel("Level"+nextLevel);
+       Application.LoadLevel("Level"+levelName);
         // Application.LoadLevel completes after this frame, so these lines still run.
         bannerView.Destroy();
         Time.timeScale = 1;

@@ -192,7 +192,7 @@ public class weaponspawner : MonoBehaviour {
 
             Cash -= prices[selectedRimsIndex];
             PlayerPrefs.SetInt("cash", Cash);
-            price.text = string.Empty + Cash;
+            cash.text = string.Empty + Cash;
             print("the value of cash " + Cash);
             _lock[selectedRimsIndex] = true;
 

@@ -83,5 +83,10 @@ public class AnimalTests : World
         Frames(8);
         Assert.False(companion.animator.GetBool("walking"));
         Assert.True(companion.transform.position.z > 20);
+        // The player's weapon, not in src/, removes the enemy: the companion walks back.
+        Object.Destroy(enemy);
+        Frames(4);
+        Assert.True(companion.animator.GetBool("walking"));
+        Assert.True(companion.transform.position.z < 20);
     }
 }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -86,7 +87,8 @@ public class LevelTests : World
         Engine.AddScene("Menu", () => { });
         restart level = null;
         Load("Level1.3", () => level = TargetsLevel(1));
-        Engine.AddScene("Level1.4", () => { });
+        Engine.AddScene("Level1.4", () => level = TargetsLevel(1));
+        Engine.AddScene("Level1.10", () => { });
         restart played = level;
         level.OnRestart();
         Assert.True(level.Loading.activeSelf);
@@ -108,6 +110,11 @@ public class LevelTests : World
         Frames(5.1f);
         Assert.Equal("1.4", PlayerPrefs.GetString("PlayLevel"));
         Assert.Equal("Level1.4", Application.loadedLevelName);
+        // Level 10 follows level 9.
+        PlayerPrefs.SetString("PlayLevel", "1.9");
+        level.next();
+        Frames(5.1f);
+        Assert.Equal("Level1.10", Application.loadedLevelName);
     }
 
     [Fact]
@@ -121,5 +128,17 @@ public class LevelTests : World
         Assert.Same(played, level);
         Frames(0.2f);
         Assert.NotSame(played, level);
+        // On a device whose culture writes decimals with a comma.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            PlayerPrefs.SetString("PlayLevel", "1.2");
+            Engine.AddScene("Level1.3", () => { });
+            level.next();
+            Frames(7.1f);
+            Assert.Equal("Level1.3", Application.loadedLevelName);
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
     }
 }
