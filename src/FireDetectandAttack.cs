@@ -34,7 +34,7 @@ public class FireDetectandAttack : MonoBehaviour {
         Bullets = GameObject.FindGameObjectsWithTag("Bullet");
         if (Bullets.Length > 0)
         {
-            agent.SetDestination(hiddenPoint.gameObject.transform.position);
+            agent.SetDestination(hiddenPoint.transform.position);
             agent.speed = 7f;
             anim.Play("run");
             // fired limits the fire sound to the first frame a bullet is seen.

@@ -39,7 +39,7 @@ public class FireDetection : MonoBehaviour {
         if (Bullets.Length > 0)
         {
           
-            agent.SetDestination(hiddenPoint.gameObject.transform.position);
+            agent.SetDestination(hiddenPoint.transform.position);
             anim.Play("run");
             // fired limits the fire sound to the first frame a stone is seen.
             if (!fired)

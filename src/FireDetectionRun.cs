@@ -36,7 +36,7 @@ public class FireDetectionRun : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        agent.SetDestination(hiddenPoint.gameObject.transform.position);
+        agent.SetDestination(hiddenPoint.transform.position);
         if (!fired)
         {
             // Needs a restart1 component on the "status" object. The sound plays once.

@@ -8,7 +8,7 @@ public class spawnweapon : MonoBehaviour {
     {
         // GetInt returns 0 when "gun" is unset. The value must be a valid index into weaponslist.
         int gunnumber = PlayerPrefs.GetInt("gun");
-        Instantiate(weaponslist[gunnumber], transform.transform.position, Quaternion.identity);
+        Instantiate(weaponslist[gunnumber], transform.position, Quaternion.identity);
 	}
 	
 	// Update is called once per frame
