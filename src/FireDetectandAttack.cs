@@ -44,11 +44,10 @@ public class FireDetectandAttack : MonoBehaviour {
                 fired = true;
             }
         }
-        float f = agent.remainingDistance;
 
-        // f != 0 keeps an agent with no path yet from counting as arrived. gamecomplete limits
-        // GameLost to one call per animal.
-        if (f != 0 && agent.pathStatus == NavMeshPathStatus.PathComplete && agent.remainingDistance <= 5 && !gamecomplete)
+        // A remaining distance of 0 keeps an agent with no path yet from counting as arrived.
+        // gamecomplete limits GameLost to one call per animal.
+        if (agent.remainingDistance != 0 && agent.pathStatus == NavMeshPathStatus.PathComplete && agent.remainingDistance <= 5 && !gamecomplete)
         {
             gamecomplete = true;
             status.GetComponent<restart>().GameLost();

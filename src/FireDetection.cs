@@ -48,10 +48,10 @@ public class FireDetection : MonoBehaviour {
                 fired = true;
             }
         }
-        float f = agent.remainingDistance;
 
-        // f != 0 skips agents with no path yet. gamecomplete limits GameLost to one call.
-        if (f != 0 && agent.pathStatus == NavMeshPathStatus.PathComplete && agent.remainingDistance <= 5 && !gamecomplete)
+        // A remaining distance of 0 skips agents with no path yet. gamecomplete limits GameLost to
+        // one call.
+        if (agent.remainingDistance != 0 && agent.pathStatus == NavMeshPathStatus.PathComplete && agent.remainingDistance <= 5 && !gamecomplete)
         {
             gamecomplete = true;
             status.GetComponent<restart>().GameLost();

@@ -43,9 +43,8 @@ public class FireDetectionRun : MonoBehaviour
             status.GetComponent<restart1>().SoundAfterFire();
             fired = true;
         }
-        float f = agent.remainingDistance;
 
-        if (f != 0 && agent.pathStatus == NavMeshPathStatus.PathComplete && agent.remainingDistance <= 5 && !gamecomplete)
+        if (agent.remainingDistance != 0 && agent.pathStatus == NavMeshPathStatus.PathComplete && agent.remainingDistance <= 5 && !gamecomplete)
         {
             gamecomplete = true;
             Destroy(gameObject);

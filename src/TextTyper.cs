@@ -28,7 +28,7 @@ public class TextTyper : MonoBehaviour {
 		 Time.timeScale=1;
 	}
 	IEnumerator TypeText() {
-        foreach (char letter in message.ToCharArray())
+        foreach (char letter in message)
         {
             textComp.text += letter;
 			if(typeSound1 && typeSound2)

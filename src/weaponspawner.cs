@@ -56,9 +56,8 @@ public class weaponspawner : MonoBehaviour {
         BinaryFormatter formatter = new BinaryFormatter();
         // The binder limits what is rebuilt from the saved string to bool and bool[].
         formatter.Binder = new BoolArrayBinder();
-        bool[] getData = formatter.DeserializeFromString<bool[]>(serializedData);
         // Replaces the array wholesale, so its length becomes that of the saved array.
-        _lock = getData;
+        _lock = formatter.DeserializeFromString<bool[]>(serializedData);
 
     }
 
